@@ -57,16 +57,20 @@ int Compensator_Update(CCompensatorHandle h, PointMap *pm, void *img, double *dr
 {
     State *s = h.sid;
     int hr = Check(s, pm);
-    if (!hr)
-        *driftUM = 1000 * (s->drift = MeanZ(pm) - s->refZ);
-    return hr;
+    if (hr)
+        return hr;
+    s->drift = MeanZ(pm) - s->refZ;
+    *driftUM = 1000 * s->drift;
+    return 0;
 }
 
 int Compensator_Apply(CCompensatorHandle h, PointMap *pm)
 {
     State *s = h.sid;
     int hr = Check(s, pm);
-    for (int i = 0; !hr && i < pm->count; i++)
+    if (hr)
+        return hr;
+    for (int i = 0; i < pm->count; i++)
         pm->xyz[3 * i + 2] -= s->drift;
-    return hr;
+    return 0;
 }
