@@ -22,8 +22,8 @@ public class CompensatorTests
     public void ErrorsThrowWithTheirCodes()
     {
         var c = new Compensator();
-        Assert.Throws<ArgumentNullException>(() => c.Initialize(new PointMap(new float[0]), img, 0));
-        c.Initialize(new PointMap(new float[3]), img, 0);
+        Assert.Throws<ArgumentNullException>(() => c.Initialize(new PointMap(new float[0]), img, CompensatorMarkerType.Circle));
+        c.Initialize(new PointMap(new float[3]), img, CompensatorMarkerType.Circle);
         var e = Assert.Throws<InvalidOperationException>(() => c.Update(new PointMap(new float[6]), img));
         Assert.Contains("code 2", e.Message);
         c.Dispose();
